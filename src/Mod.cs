@@ -8,14 +8,9 @@ using p5rpc.freecam.Configuration;
 using p5rpc.freecam.ReloadedFFI.Hooks;
 using p5rpc.freecam.Template;
 using Reloaded.Hooks.Definitions;
-using Reloaded.Hooks.Definitions.Enums;
-using Reloaded.Hooks.Definitions.Structs;
-using Reloaded.Hooks.Definitions.Helpers;
-using Reloaded.Hooks.Definitions.X64;
 using Reloaded.Hooks.ReloadedII.Interfaces;
 using Reloaded.Memory;
 using Reloaded.Memory.Sigscan;
-using Reloaded.Memory.Sigscan.Definitions;
 using Reloaded.Memory.Sigscan.Definitions.Structs;
 using Reloaded.Mod.Interfaces;
 using p5rpc.freecam.ReloadedFFI;
@@ -263,6 +258,21 @@ namespace p5rpc.freecam
         
         #region Hooking (A8466F944FB6E9AD4)
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
+        public unsafe void RegisterHooks_8466F944FB6E9AD4()
+        {
+            Hooks_8466F944FB6E9AD4.__USER_SET_CAMERA_MOVE_DIRECT_FUNC_1_0(&UserDefined_camera_move_direct_func_1_0);
+            Hooks_8466F944FB6E9AD4.__USER_SET_CAMERA_SET_ASSET_FUNC_1_0(&UserDefined_camera_set_asset_func_1_0);
+            Hooks_8466F944FB6E9AD4.__USER_SET_CAMERA_SET_DIRECT_FUNC_1_0(&UserDefined_camera_set_direct_func_1_0);
+            Hooks_8466F944FB6E9AD4.__USER_SET_CAMERA_SHAKE_FUNC_1_0(&UserDefined_camera_shake_func_1_0);
+            Hooks_8466F944FB6E9AD4.__USER_SET_CAMERA_SET_FIELD_FUNC_1_0(&UserDefined_camera_set_field_func_1_0);
+            SigScan("48 8D 0D ?? ?? ?? ?? 48 63 C3 48 C1 E0 04 48 8B 04 08", "EVENT_COMMAND_TYPES_HOOK", (x) => {
+                byte* addr = Hooks_8466F944FB6E9AD4.set_event_command_name(x);
+                Hooks_8466F944FB6E9AD4.__HOOK_SET_EVENT_COMMAND_TYPES_HOOK((nuint)addr);
+            });
+            SigScan("48 89 5C 24 ?? 48 89 74 24 ?? 57 48 83 EC 20 48 8B 79 10", "EvtStateLoop", HookEvtStateLoop);
+        }
+        
+        [MethodImpl(MethodImplOptions.AggressiveInlining)]
         private unsafe void HookEvtStateLoop(nuint x)
         {
             byte* addr = Hooks_8466F944FB6E9AD4.set_evt_state_loop(x);
@@ -357,6 +367,31 @@ namespace p5rpc.freecam
         #endregion
         
         #region Hooking (AC66B66604F72DA2A)
+        [MethodImpl(MethodImplOptions.AggressiveInlining)]
+        public unsafe void RegisterHooks_C66B66604F72DA2A()
+        {
+            Hooks_C66B66604F72DA2A.__USER_SET_WHOLEEXEC(&UserDefined_wholeExec);
+            Hooks_C66B66604F72DA2A.__USER_SET_SAVEEXEC(&UserDefined_saveExec);
+            Hooks_C66B66604F72DA2A.__USER_SET_LOGEXEC(&UserDefined_logExec);
+            Hooks_C66B66604F72DA2A.__USER_SET_CAMPEXEC(&UserDefined_campExec);
+            Hooks_C66B66604F72DA2A.__USER_SET_FLDPANELMAPUPDATE(&UserDefined_fldPanelMapUpdate);
+            Hooks_C66B66604F72DA2A.__USER_SET_DATEDRAWUPDATE(&UserDefined_dateDrawUpdate);
+            Hooks_C66B66604F72DA2A.__USER_SET_MISSIONDRAWUPDATE(&UserDefined_missionDrawUpdate);
+            Hooks_C66B66604F72DA2A.__USER_SET_BTLPARTYPANELUPDATE(&UserDefined_btlPartyPanelUpdate);
+            Hooks_C66B66604F72DA2A.__USER_SET_FLDROADMAPUPDATE(&UserDefined_fldRoadmapUpdate);
+            Hooks_C66B66604F72DA2A.__USER_SET_FLDPANELTIPUPDATE(&UserDefined_fldPanelTipUpdate);
+            SigScan("48 8D 05 ?? ?? ?? ?? 8B 50 04 85 D2 74 ??", "GFD_PLATFORM_HOOK", (x) => {
+                byte* addr = Hooks_C66B66604F72DA2A.setGfdPlatformHook(x);
+                Hooks_C66B66604F72DA2A.__HOOK_SET_GFD_PLATFORM_HOOK((nuint)addr);
+            });
+            SigScan("48 8D 15 ?? ?? ?? ?? 48 63 C8 48 C1 E1 04 48 8B 4C 11 08", "FLD_PROC_TABLE", (x) => {
+                byte* addr = Hooks_C66B66604F72DA2A.setfldProcTable(x);
+                Hooks_C66B66604F72DA2A.__HOOK_SET_FLD_PROC_TABLE((nuint)addr);
+            });
+            SigScan("40 53 48 83 EC 50 0F 29 74 24 ?? 48 8B 59 10 0F 28 F1", "fldPCMoveUpdate", HookFldPCMoveUpdate);
+            SigScan("F3 0F 11 89 ?? ?? 00 00 80 89 ?? ?? 00 00 01 C3", "gfdCameraSetFovy", HookGfdCameraSetFovy);
+        }
+        
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         private unsafe void HookFldPCMoveUpdate(nuint x)
         {
@@ -487,6 +522,12 @@ namespace p5rpc.freecam
         private static ulong XRD777_STEAM_108 = 6799588161141190487ul;
         private static ulong XRD777_STEAM_109 = 2571281968573083132ul;
 
+        [MethodImpl(MethodImplOptions.AggressiveInlining)]
+        public unsafe void RegisterHooks_E1673B5F7AE48CA7()
+        {
+            Hooks_E1673B5F7AE48CA7.__USER_SET_BTL_CAMERA_UPDATE(&UserDefined_btl_camera_update);
+        }
+
         [UnmanagedCallersOnly(CallConvs = new[] { typeof(CallConvStdcall) })]
         public static unsafe void UserDefined_btl_camera_update(nuint addr)
         {
@@ -514,6 +555,20 @@ namespace p5rpc.freecam
         #endregion
         
         #region FFI
+        public unsafe void RegisterLogger()
+        {
+            ReloadedFFI.Utilities.set_reloaded_logger_write(&ReloadedLoggerWrite);
+            ReloadedFFI.Utilities.set_reloaded_logger_write_line(&ReloadedLoggerWriteLine);
+        }
+
+        public unsafe void RegisterModLoaderAPI()
+        {
+            ReloadedFFI.Utilities.set_get_directory_for_mod(&GetDirectoryForMod);
+            ReloadedFFI.Utilities.set_get_config_directory(&GetConfigDirectory);
+            ReloadedFFI.Utilities.set_free_csharp_string(&FreeCSharpString);
+            ReloadedFFI.Utilities.set_find_pattern(&FindPattern);
+        }
+
         [UnmanagedCallersOnly(CallConvs = new[] { typeof(CallConvStdcall) })]
         public static void ReloadedLoggerWrite(nint p, nint len, int color, int level, byte showPrefix)
         {

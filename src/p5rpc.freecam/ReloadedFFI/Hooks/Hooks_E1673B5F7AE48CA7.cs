@@ -1,4 +1,3 @@
-using p5rpc.freecam.ReloadedFFI.Interfaces;
 using System.Runtime.InteropServices;
 namespace p5rpc.freecam.ReloadedFFI.Hooks
 {
