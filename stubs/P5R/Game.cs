@@ -261,7 +261,7 @@ unsafe class Game
 
     static Matrix4x4 LookAt(Vector3 eye, Vector3 target) => Matrix4x4.Transpose(Matrix4x4.CreateLookAt(eye, target, Vector3.UnitY));
 
-    static string F(float v) => v.ToString("0.00", CultureInfo.InvariantCulture);
+    static string F(float v) => (MathF.Round(v, 2) + 0f).ToString("0.00", CultureInfo.InvariantCulture);
 
     static string F(Vector3 v) => $"({F(v.X)}, {F(v.Y)}, {F(v.Z)})";
 

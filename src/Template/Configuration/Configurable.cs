@@ -28,7 +28,17 @@ namespace p5rpc.freecam.Template.Configuration
 
             var config = JsonSerializer.Deserialize<TParentType>(File.ReadAllText(path))!;
             config._watcher = new FileSystemWatcher(directory, "Config.json") { EnableRaisingEvents = true };
-            config._watcher.Changed += (_, _) => config.ConfigurationUpdated?.Invoke(JsonSerializer.Deserialize<TParentType>(File.ReadAllText(path))!);
+            config._watcher.Changed += (_, _) =>
+            {
+                try
+                {
+                    config.ConfigurationUpdated?.Invoke(JsonSerializer.Deserialize<TParentType>(File.ReadAllText(path))!);
+                }
+                catch (JsonException)
+                {
+                    // The file is still being written; its next change brings the whole of it.
+                }
+            };
             return config;
         }
     }
