@@ -53,9 +53,8 @@ unsafe class Game
     static void Main(string[] args)
     {
         image = (byte*)Convert.ToInt64(args[0], 16);
-        var end = image + int.Parse(args[1]);
         free = image + 0x8000;
-        var options = args.Skip(2).ToArray();
+        var options = args.Skip(1).ToArray();
         var strip = Option(options, "--strip");
 
         var originals = new (string, nint)[]
@@ -115,8 +114,6 @@ unsafe class Game
             task->Prev = last;
             last = last->Next = task;
         }
-        if (free > end)
-            throw new InvalidOperationException("the game's image is too small");
 
         new Loader(AppContext.BaseDirectory, Option(options, "--without") ?? "").Load();
         Console.WriteLine("hooked: " + string.Join(" ", Functions.Where(f => ReloadedHooks.Code[f.Value.Address] != f.Value.Original).Select(f => f.Key)));

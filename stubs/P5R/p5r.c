@@ -1,6 +1,6 @@
 /* Stand-in for the game process (p5r.exe). Its code image is an array in its own data, so that it
  * lies in the main module; it starts .NET with nethost/hostfxr and runs the game's managed part
- * (P5R.dll beside it) with the image's address and size before its own arguments. */
+ * (P5R.dll beside it) with the image's address before its own arguments. */
 #include <limits.h>
 #include <stdio.h>
 #include <string.h>
@@ -13,7 +13,7 @@ unsigned char image[0x10000] = {1};
 
 int main(int argc, char **argv)
 {
-    char fxr[PATH_MAX], app[PATH_MAX], address[32], size[32];
+    char fxr[PATH_MAX], app[PATH_MAX], address[32];
     size_t fxr_size = sizeof fxr;
     if (get_hostfxr_path(fxr, &fxr_size, NULL) != 0)
         return fprintf(stderr, "p5r: no .NET runtime found\n"), 1;
@@ -27,16 +27,14 @@ int main(int argc, char **argv)
     app[n] = 0;
     strcpy(strrchr(app, '/') + 1, "P5R.dll");
     snprintf(address, sizeof address, "%p", (void *)image);
-    snprintf(size, sizeof size, "%zu", sizeof image);
 
-    const char *args[argc + 3];
+    const char *args[argc + 2];
     args[0] = app;
     args[1] = address;
-    args[2] = size;
     for (int i = 1; i < argc; i++)
-        args[i + 2] = argv[i];
+        args[i + 1] = argv[i];
     hostfxr_handle handle;
-    if (init(argc + 2, args, NULL, &handle) != 0)
+    if (init(argc + 1, args, NULL, &handle) != 0)
         return fprintf(stderr, "p5r: could not start %s\n", app), 1;
     return run(handle);
 }

@@ -74,7 +74,6 @@ namespace Reloaded.Memory.SigScan.ReloadedII.Interfaces
                 }
                 action(result);
             }
-            _scans.Clear();
         }
     }
 }
