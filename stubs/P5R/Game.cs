@@ -216,7 +216,17 @@ unsafe class Game
             case "config":
                 // The launcher's editor saves the file again; the mod hears of it a moment later.
                 var file = Path.Combine(AppContext.BaseDirectory, "User", "p5rpc.freecam", "Config.json");
-                File.WriteAllText(file, File.ReadAllText(file));
+                if (words.Length > 1 && words[1] == "held")
+                {
+                    // An editor that keeps the file open for writing while the mod hears of its change.
+                    var text = File.ReadAllBytes(file);
+                    using var editor = new FileStream(file, FileMode.Open, FileAccess.Write, FileShare.None);
+                    editor.Write(text);
+                    editor.Flush();
+                    Thread.Sleep(500);
+                }
+                else
+                    File.WriteAllText(file, File.ReadAllText(file));
                 Thread.Sleep(500);
                 break;
             case "show": Show(); break;

@@ -120,6 +120,8 @@ public class GameTests
     public void Config_AnEditReachesTheMod()
     {
         Assert.Contains("P5R Freecam: Config updated, applying...", Run("config"));
+        // A save while the editor still holds the file open leaves the next save still heard.
+        Assert.Contains("P5R Freecam: Config updated, applying...", Run("config held; config"));
     }
 
     [Fact]

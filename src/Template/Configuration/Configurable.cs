@@ -34,9 +34,9 @@ namespace p5rpc.freecam.Template.Configuration
                 {
                     config.ConfigurationUpdated?.Invoke(JsonSerializer.Deserialize<TParentType>(File.ReadAllText(path))!);
                 }
-                catch (JsonException)
+                catch (Exception e) when (e is JsonException or IOException)
                 {
-                    // The file is still being written; its next change brings the whole of it.
+                    // The file is still being written or held; its next change brings the whole of it.
                 }
             };
             return config;
