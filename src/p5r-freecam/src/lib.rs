@@ -55,7 +55,7 @@ type Write = extern "C" fn(*const u8, isize, i32, i32, u8);
 type User = extern "C" fn(usize);
 type Exec = extern "C" fn(*mut u8) -> bool;
 type Update = extern "C" fn(*mut u8, f32) -> u64;
-type Fovy = extern "C" fn(*mut u8, f32);
+type Step = extern "C" fn(*mut u8, f32);
 type Fun = extern "C" fn(usize, usize, usize, usize, usize, usize, usize, usize, usize);
 
 slots! {
@@ -83,8 +83,8 @@ slots! {
 
     __HOOK_SET_GFD_PLATFORM_HOOK => ORIG_GFD_PLATFORM_HOOK: usize;
     __HOOK_SET_FLD_PROC_TABLE => ORIG_FLD_PROC_TABLE: usize;
-    __HOOK_SET_FLDPCMOVEUPDATE => ORIG_FLDPCMOVEUPDATE: Fovy;
-    __HOOK_SET_GFDCAMERASETFOVY => ORIG_GFDCAMERASETFOVY: Fovy;
+    __HOOK_SET_FLDPCMOVEUPDATE => ORIG_FLDPCMOVEUPDATE: Step;
+    __HOOK_SET_GFDCAMERASETFOVY => ORIG_GFDCAMERASETFOVY: Step;
     __HOOK_SET_WHOLEEXEC => ORIG_WHOLEEXEC: Exec;
     __HOOK_SET_SAVEEXEC => ORIG_SAVEEXEC: Exec;
     __HOOK_SET_LOGEXEC => ORIG_LOGEXEC: Exec;
@@ -310,7 +310,7 @@ gated! {
     camera_shake_func_1_0(p_work: *mut u8) -> bool = ORIG_CAMERA_SHAKE, |_cam| true;
     camera_set_field_func_1_0(p_work: *mut u8) -> bool = ORIG_CAMERA_SET_FIELD, |_cam| true;
     fldPCMoveUpdate(p_task: *mut u8, delta: f32) -> () = ORIG_FLDPCMOVEUPDATE, |_cam| ();
-    gfdCameraSetFovy(p_camera: *mut u8, delta: f32) -> () = ORIG_GFDCAMERASETFOVY, |cam| cam.show_on(p_camera as *mut Camera);
+    gfdCameraSetFovy(p_camera: *mut u8, fovy: f32) -> () = ORIG_GFDCAMERASETFOVY, |cam| cam.show_on(p_camera as *mut Camera);
     wholeExec(p_fldmain: *mut u8) -> bool = ORIG_WHOLEEXEC, |_cam| false;
     saveExec(p_fldmain: *mut u8) -> bool = ORIG_SAVEEXEC, |_cam| false;
     logExec(p_fldmain: *mut u8) -> bool = ORIG_LOGEXEC, |_cam| false;

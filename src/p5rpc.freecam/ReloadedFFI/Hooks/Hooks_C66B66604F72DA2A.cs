@@ -19,7 +19,7 @@ namespace p5rpc.freecam.ReloadedFFI.Hooks
         internal unsafe delegate ulong fldRoadmapUpdateDelegate(byte* p_this, float delta);
         internal unsafe delegate ulong fldPanelTipUpdateDelegate(byte* p_this, float delta);
         internal unsafe delegate byte* setGfdCameraSetFovyDelegate(nuint ofs);
-        internal unsafe delegate void gfdCameraSetFovyDelegate(byte* p_camera, float delta);
+        internal unsafe delegate void gfdCameraSetFovyDelegate(byte* p_camera, float fovy);
         [DllImport(__DllName, EntryPoint = "setfldPCMoveUpdate", CallingConvention = CallingConvention.StdCall, ExactSpelling = true)]
         internal unsafe static extern byte* setfldPCMoveUpdate(nuint ofs);
         [DllImport(__DllName, EntryPoint = "__HOOK_SET_FLDPCMOVEUPDATE", CallingConvention = CallingConvention.StdCall, ExactSpelling = true)]
@@ -103,6 +103,6 @@ namespace p5rpc.freecam.ReloadedFFI.Hooks
         [DllImport(__DllName, EntryPoint = "__HOOK_SET_GFDCAMERASETFOVY", CallingConvention = CallingConvention.StdCall, ExactSpelling = true)]
         internal unsafe static extern void __HOOK_SET_GFDCAMERASETFOVY(delegate* unmanaged[Stdcall]<byte*, float, void> cb);
         [DllImport(__DllName, EntryPoint = "gfdCameraSetFovy", CallingConvention = CallingConvention.StdCall, ExactSpelling = true)]
-        internal unsafe static extern void gfdCameraSetFovy(byte* p_camera, float delta);
+        internal unsafe static extern void gfdCameraSetFovy(byte* p_camera, float fovy);
     }
 }
