@@ -324,7 +324,7 @@ namespace p5rpc.freecam
         public void ModLoaderInit_8466F944FB6E9AD4() {}
         #endregion
         
-        #region Hooking (AA8D9A89C3B7639F59)
+        #region Hooking (A8D9A89C3B7639F59)
         public void RegisterHooks_8D9A89C3B7639F59() {}
 
         public void ModLoaderInit_8D9A89C3B7639F59() {}
@@ -492,7 +492,7 @@ namespace p5rpc.freecam
         public void ModLoaderInit_C66B66604F72DA2A() {}
         #endregion
         
-        #region Hooking (ABFC8970E477CADF0)
+        #region Hooking (ACFC8970E477CADF0)
         public void RegisterHooks_CFC8970E477CADF0() {}
 
         public void ModLoaderInit_CFC8970E477CADF0() {}
@@ -542,13 +542,13 @@ namespace p5rpc.freecam
         }
         #endregion
         
-        #region Hooking (BED084E3C569FD382)
+        #region Hooking (AED084E3C569FD382)
         public void RegisterHooks_ED084E3C569FD382() {}
 
         public void ModLoaderInit_ED084E3C569FD382() {}
         #endregion
 
-        #region Hooking (CFC2552211D9EE4B1)
+        #region Hooking (AFC2552211D9EE4B1)
         public void RegisterHooks_FC2552211D9EE4B1() {}
 
         public void ModLoaderInit_FC2552211D9EE4B1() {}
