@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
-using System.Reflection.Metadata;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using p5rpc.freecam.Configuration;
@@ -42,7 +41,7 @@ namespace p5rpc.freecam
         private static IMod? _owner;
 
         /// <summary>
-        /// The configuration of the currently executing mod.
+        /// The user's settings for this mod, from its Config.json.
         /// </summary>
         private Config _configuration;
 
